@@ -825,39 +825,39 @@ namespace WindowsFormsApplication9
                     // Each shape number is reached from two drawn values. The image file number
                     // does not always equal the shape number: shapes 3, 4 and 5 show Figure5,
                     // Figure3 and Figure4.
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure1.png");
+                    this.Next.Image = Image.FromFile(@"Figure1.png");
                     // change is set only here. The next spawn copies it into Figure, so the
                     // preview picture and the next piece agree.
                     this.change = 1;
                 }
                 else if ((this.nextpicture == 2) || (this.nextpicture == 9))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure2.png");
+                    this.Next.Image = Image.FromFile(@"Figure2.png");
                     this.change = 2;
                 }
                 else if ((this.nextpicture == 3) || (this.nextpicture == 10))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure5.png");
+                    this.Next.Image = Image.FromFile(@"Figure5.png");
                     this.change = 3;
                 }
                 else if ((this.nextpicture == 4) || (this.nextpicture == 11))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure3.png");
+                    this.Next.Image = Image.FromFile(@"Figure3.png");
                     this.change = 4;
                 }
                 else if ((this.nextpicture == 5) || (this.nextpicture == 12))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure4.png");
+                    this.Next.Image = Image.FromFile(@"Figure4.png");
                     this.change = 5;
                 }
                 else if ((this.nextpicture == 6) || (this.nextpicture == 13))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure6.png");
+                    this.Next.Image = Image.FromFile(@"Figure6.png");
                     this.change = 6;
                 }
                 else if ((this.nextpicture == 7) || (this.nextpicture == 14))
                 {
-                    this.Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure7.png");
+                    this.Next.Image = Image.FromFile(@"Figure7.png");
                     this.change = 7;
                 }
             }

@@ -9,7 +9,7 @@ namespace WindowsFormsApplication9
     public partial class Form1 : Form
     {
         private Control[] matches;
-        private string path = @"E:\rabota\Game5Tetris\WindowsFormsApplication9\score.txt";
+        private string path = @"score.txt";
         int nextpicture = 0;
         List<PictureBox> listBorder = new List<PictureBox>();
         List<PictureBox> listBlock = new List<PictureBox>();
@@ -42,37 +42,37 @@ namespace WindowsFormsApplication9
             // some shapes. For example, nextpicture 10 loads Figure5.png with change 3.
             if (nextpicture == 1 || nextpicture == 8)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure1.png");
+                Next.Image = Image.FromFile(@"Figure1.png");
                 change = 1;
             }
             if (nextpicture == 2 || nextpicture == 9)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure2.png");
+                Next.Image = Image.FromFile(@"Figure2.png");
                 change = 2;
             }
             if (nextpicture == 3 || nextpicture == 10)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure5.png");
+                Next.Image = Image.FromFile(@"Figure5.png");
                 change = 3;
             }
             if (nextpicture == 4 || nextpicture == 11)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure3.png");
+                Next.Image = Image.FromFile(@"Figure3.png");
                 change = 4;
             }
             if (nextpicture == 5 || nextpicture == 12)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure4.png");
+                Next.Image = Image.FromFile(@"Figure4.png");
                 change = 5;
             }
             if (nextpicture == 6 || nextpicture == 13)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure6.png");
+                Next.Image = Image.FromFile(@"Figure6.png");
                 change = 6;
             }
             if (nextpicture == 7 || nextpicture == 14)
             {
-                Next.Image = Image.FromFile(@"E:\rabota\Game5Tetris\Figure7.png");
+                Next.Image = Image.FromFile(@"Figure7.png");
                 change = 7;
             }
             label1.Text = "0";
