@@ -127,5 +127,45 @@ namespace WindowsFormsApplication9
             // This starts the block 30 pixels above the top edge.
             Block0.Location = new Point(220, -30);
         }
+
+        // Clears each full row: the rows above it move down one row and the top row is emptied.
+        // Each cleared row adds ScoreAdd, and a score above the best one is saved to path.
+        private void timer2_Tick(object sender, EventArgs e)
+        {
+            for (line = 0; line < 20; ++line)
+            {
+                count = 0;
+                for (int i = 0; i < 10; ++i)
+                {
+                    if (listBox[line * 10 + i].Tag == "1")
+                    {
+                        count++;
+                    }
+                }
+                if (count == 10)
+                {
+                    for (int i = line * 10 + 9; i >= 10; --i)
+                    {
+                        listBox[i].Tag = listBox[i - 10].Tag;
+                        listBox[i].BackColor = listBox[i - 10].BackColor;
+                    }
+                    for (int i = 0; i < 10; ++i)
+                    {
+                        listBox[i].Tag = null;
+                        listBox[i].BackColor = Color.White;
+                    }
+                    Score += ScoreAdd;
+                    label1.Text = Convert.ToString(Score);
+                    if (Score > Convert.ToInt32(label2.Text))
+                    {
+                        label2.Text = Convert.ToString(Score);
+                        using (StreamWriter sw = new StreamWriter(path))
+                        {
+                            sw.WriteLine(Score);
+                        }
+                    }
+                }
+            }
+        }
     }
 }
