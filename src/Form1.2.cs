@@ -9,8 +9,9 @@ namespace WindowsFormsApplication9
         /// <summary>
         /// Handles one key press. It moves or rotates the four blocks first, then tests them
         /// against Border2, Border0, Border3 and the settled boxes. If any block overlaps any of
-        /// these, all four blocks go back to the bounds they had before the key. Keys with no case
-        /// below still run every test, and the restore then writes back the same values.
+        /// these, all four blocks go back to the bounds they had before the key, and pos to its value
+        /// then. Keys with no case below still run every test, and the restore then writes back the
+        /// same values.
         /// </summary>
         private void Form1_KeyDown(object sender, KeyEventArgs e)
         {
@@ -35,6 +36,7 @@ namespace WindowsFormsApplication9
             int dRight = Block3.Right;
             int dDown = Block3.Top;
             int dUp = Block3.Bottom;
+            int aPos = pos;
             // This is cleared on every key, including keys with no case and moves that are undone
             // below.
             stop = false;
@@ -45,9 +47,9 @@ namespace WindowsFormsApplication9
                 case Keys.Space:
                     // Each figure resets pos to 1 only when it equals its orientation count plus
                     // one. The wrap tests with ==, so pos must be at most that count before this
-                    // increment. The orientation is picked from pos after the wrap. Only the four
-                    // blocks' bounds are restored on a collision, so pos, spawn and stop keep the
-                    // values set here.
+                    // increment. The orientation is picked from pos after the wrap. A collision
+                    // restores the four blocks' bounds and pos, so spawn and stop keep the values
+                    // set here.
                     pos++;
                     // Figure 1 has one orientation. Any pos wraps back to 1, and each press
                     // rebuilds the same 2x2 square with Block0 at its top-left.
@@ -289,6 +291,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block1.Location.X > Border2.Location.X - Block1.Width && Block1.Location.X < Border2.Location.X + Border2.Width && Block1.Location.Y >= Border2.Location.Y - Block1.Height && Block1.Location.Y <= Border2.Location.Y + Border2.Height)
@@ -309,6 +312,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block2.Location.X > Border2.Location.X - Block2.Width && Block2.Location.X < Border2.Location.X + Border2.Width && Block2.Location.Y >= Border2.Location.Y - Block2.Height && Block2.Location.Y <= Border2.Location.Y + Border2.Height)
@@ -329,6 +333,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block3.Location.X > Border2.Location.X - Block3.Width && Block3.Location.X < Border2.Location.X + Border2.Width && Block3.Location.Y >= Border2.Location.Y - Block3.Height && Block3.Location.Y <= Border2.Location.Y + Border2.Height)
@@ -349,6 +354,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
             }
@@ -376,6 +382,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block1.Location.X > Border0.Location.X - Block1.Width && Block1.Location.X <= Border0.Location.X + Border0.Width && Block1.Location.Y >= Border0.Location.Y - Block1.Height && Block1.Location.Y <= Border0.Location.Y + Border0.Height)
@@ -396,6 +403,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block2.Location.X > Border0.Location.X - Block2.Width && Block2.Location.X <= Border0.Location.X + Border0.Width && Block2.Location.Y >= Border0.Location.Y - Block2.Height && Block2.Location.Y <= Border0.Location.Y + Border0.Height)
@@ -416,6 +424,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block3.Location.X > Border0.Location.X - Block3.Width && Block3.Location.X <= Border0.Location.X + Border0.Width && Block3.Location.Y >= Border0.Location.Y - Block3.Height && Block3.Location.Y <= Border0.Location.Y + Border0.Height)
@@ -436,6 +445,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
 
@@ -463,6 +473,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block1.Location.X > Border3.Location.X - Block1.Width && Block1.Location.X <= Border3.Location.X + Border3.Width && Block1.Location.Y > Border3.Location.Y - Block1.Height && Block1.Location.Y < Border3.Location.Y + Border3.Height)
@@ -483,6 +494,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block2.Location.X > Border3.Location.X - Block2.Width && Block2.Location.X <= Border3.Location.X + Border3.Width && Block2.Location.Y > Border3.Location.Y - Block2.Height && Block2.Location.Y < Border3.Location.Y + Border3.Height)
@@ -503,6 +515,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block3.Location.X > Border3.Location.X - Block3.Width && Block3.Location.X <= Border3.Location.X + Border3.Width && Block3.Location.Y > Border3.Location.Y - Block3.Height && Block3.Location.Y < Border3.Location.Y + Border3.Height)
@@ -523,6 +536,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
             }
@@ -559,6 +573,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block1.Location.X > box.Location.X - Block1.Width && Block1.Location.X < box.Location.X + box.Width && Block1.Location.Y > box.Location.Y - Block1.Height && Block1.Location.Y < box.Location.Y + box.Height && box.Tag == "1")
@@ -579,6 +594,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block2.Location.X > box.Location.X - Block2.Width && Block2.Location.X < box.Location.X + box.Width && Block2.Location.Y > box.Location.Y - Block2.Height && Block2.Location.Y < box.Location.Y + box.Height && box.Tag == "1")
@@ -599,6 +615,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
                 else if (Block3.Location.X > box.Location.X - Block3.Width && Block3.Location.X < box.Location.X + box.Width && Block3.Location.Y > box.Location.Y - Block3.Height && Block3.Location.Y < box.Location.Y + box.Height && box.Tag == "1")
@@ -619,6 +636,7 @@ namespace WindowsFormsApplication9
                     Block3.Top = dDown;
                     Block3.Width = dRight - dLeft;
                     Block3.Height = dUp - dDown;
+                    pos = aPos;
 
                 }
 

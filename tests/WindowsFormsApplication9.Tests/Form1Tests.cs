@@ -122,6 +122,17 @@ namespace WindowsFormsApplication9.Tests
                 Assert.Equal(new Point(before[0].X + 50, before[0].Y), piece[1].Location);
                 Assert.Equal(new Point(before[0].X, before[0].Y + 50), piece[2].Location);
                 Assert.Equal(new Point(before[0].X, before[0].Y - 50), piece[3].Location);
+
+                // A rotation into the wall is undone, and the next drop keeps the shape shown.
+                Press(form, Keys.A);
+                before = Locations(piece);
+                Press(form, Keys.Space);
+                Assert.Equal(before, Locations(piece));
+                Call(form, "timer1_Tick", EventArgs.Empty);
+                for (int i = 0; i < 4; ++i)
+                {
+                    Assert.Equal(new Point(before[i].X, before[i].Y + 50), piece[i].Location);
+                }
             }
         }
 
