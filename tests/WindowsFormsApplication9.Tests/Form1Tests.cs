@@ -57,6 +57,17 @@ namespace WindowsFormsApplication9.Tests
                 Assert.Equal(new Point(220, -30), Field<PictureBox>(form, "Block0").Location);
                 Assert.NotNull(Field<PictureBox>(form, "Next").Image);
             }
+
+            // The first preview can be drawn from the value 14, the second one for shape 7.
+            int drawn = 0;
+            for (int i = 0; i < 200 && drawn != 14; ++i)
+            {
+                using (Form1 form = NewForm("0"))
+                {
+                    drawn = Field<int>(form, "nextpicture");
+                }
+            }
+            Assert.Equal(14, drawn);
         }
 
         [Fact]
