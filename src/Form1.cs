@@ -36,7 +36,7 @@ namespace WindowsFormsApplication9
             Random a = new Random();
             // Next(1, 8) gives the current figure in the range 1 to 7.
             Figure = a.Next(1, 8);
-            Random random = new Random();
+            Random random = new Random(a.Next());
             nextpicture = random.Next(1, 15);
             // change records which preview shape is shown, and the file number differs from it for
             // some shapes. For example, nextpicture 10 loads Figure5.png with change 3.
