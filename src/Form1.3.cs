@@ -820,6 +820,8 @@ namespace WindowsFormsApplication9
                 }
 
                 // Генерация следующей фигуры:
+                // The shown preview is released first, so its image and file are not held.
+                this.Next.Image.Dispose();
                 if ((this.nextpicture == 1) || (this.nextpicture == 8))
                 {
                     // Each shape number is reached from two drawn values. The image file number
