@@ -49,14 +49,14 @@ namespace WindowsFormsApplication9
             this.Block2.Top += 50;
             this.Block3.Top += 50;
 
-            bool deistvie0;
-            bool deistvie1;
-            bool deistvie2;
-            bool deistvie3;
-            bool deistvie4;
-            bool deistvie5;
-            bool deistvie6;
-            bool deistvie7;
+            bool Block0OverlapsBorderX;
+            bool Block0OverlapsBorderY;
+            bool Block1OverlapsBorderX;
+            bool Block1OverlapsBorderY;
+            bool Block2OverlapsBorderX;
+            bool Block2OverlapsBorderY;
+            bool Block3OverlapsBorderX;
+            bool Block3OverlapsBorderY;
 
             // The body tests only the four squares against Border3. If listBlock is empty, no
             // Border3 test is made this tick. After a hit, later passes test the restored position
@@ -68,19 +68,19 @@ namespace WindowsFormsApplication9
                 // touches Border3's top edge is not a hit. For example, with Border3 at Y 600 and
                 // 50-high squares, a Top of 560 after the drop gives 560 > 550 and is a hit, while
                 // a Top of 550 is not.
-                deistvie0 = (this.Block0.Location.X > this.Border3.Location.X - this.Block0.Width) && (this.Block0.Location.X <= this.Border3.Location.X + this.Border3.Width);
-                deistvie1 = (this.Block0.Location.Y > this.Border3.Location.Y - this.Block0.Height) && (this.Block0.Location.Y < this.Border3.Location.Y + this.Border3.Height);
-                deistvie2 = (this.Block1.Location.X > this.Border3.Location.X - this.Block1.Width) && (this.Block1.Location.X <= this.Border3.Location.X + this.Border3.Width);
-                deistvie3 = (this.Block1.Location.Y > this.Border3.Location.Y - this.Block1.Height) && (this.Block1.Location.Y < this.Border3.Location.Y + this.Border3.Height);
-                deistvie4 = (this.Block2.Location.X > this.Border3.Location.X - this.Block2.Width) && (this.Block2.Location.X <= this.Border3.Location.X + this.Border3.Width);
-                deistvie5 = (this.Block2.Location.Y > this.Border3.Location.Y - this.Block2.Height) && (this.Block2.Location.Y < this.Border3.Location.Y + this.Border3.Height);
-                deistvie6 = (this.Block3.Location.X > this.Border3.Location.X - this.Block3.Width) && (this.Block3.Location.X <= this.Border3.Location.X + this.Border3.Width);
-                deistvie7 = (this.Block3.Location.Y > this.Border3.Location.Y - this.Block3.Height) && (this.Block3.Location.Y < this.Border3.Location.Y + this.Border3.Height);
+                Block0OverlapsBorderX = (this.Block0.Location.X > this.Border3.Location.X - this.Block0.Width) && (this.Block0.Location.X <= this.Border3.Location.X + this.Border3.Width);
+                Block0OverlapsBorderY = (this.Block0.Location.Y > this.Border3.Location.Y - this.Block0.Height) && (this.Block0.Location.Y < this.Border3.Location.Y + this.Border3.Height);
+                Block1OverlapsBorderX = (this.Block1.Location.X > this.Border3.Location.X - this.Block1.Width) && (this.Block1.Location.X <= this.Border3.Location.X + this.Border3.Width);
+                Block1OverlapsBorderY = (this.Block1.Location.Y > this.Border3.Location.Y - this.Block1.Height) && (this.Block1.Location.Y < this.Border3.Location.Y + this.Border3.Height);
+                Block2OverlapsBorderX = (this.Block2.Location.X > this.Border3.Location.X - this.Block2.Width) && (this.Block2.Location.X <= this.Border3.Location.X + this.Border3.Width);
+                Block2OverlapsBorderY = (this.Block2.Location.Y > this.Border3.Location.Y - this.Block2.Height) && (this.Block2.Location.Y < this.Border3.Location.Y + this.Border3.Height);
+                Block3OverlapsBorderX = (this.Block3.Location.X > this.Border3.Location.X - this.Block3.Width) && (this.Block3.Location.X <= this.Border3.Location.X + this.Border3.Width);
+                Block3OverlapsBorderY = (this.Block3.Location.Y > this.Border3.Location.Y - this.Block3.Height) && (this.Block3.Location.Y < this.Border3.Location.Y + this.Border3.Height);
 
                 // если произошла коллизия,
                 // возвращаем блоки фигуры
                 // на их прежнее место:
-                if (deistvie0 && deistvie1)
+                if (Block0OverlapsBorderX && Block0OverlapsBorderY)
                 {
                     // Any one square hitting is enough. All four squares are put back so the piece
                     // stays whole, one step above what it hit. The else-if chain stops the other
@@ -142,7 +142,7 @@ namespace WindowsFormsApplication9
                     this.pos = 1;
                     this.spawn = 1;
                 }
-                else if (deistvie2 && deistvie3)
+                else if (Block1OverlapsBorderX && Block1OverlapsBorderY)
                 {
                     // Same restore and settling as for Block0. This branch is reached when Block0
                     // is clear of Border3 but Block1 is not.
@@ -196,7 +196,7 @@ namespace WindowsFormsApplication9
                     this.pos = 1;
                     this.spawn = 1;
                 }
-                else if (deistvie4 && deistvie5)
+                else if (Block2OverlapsBorderX && Block2OverlapsBorderY)
                 {
                     this.Block0.Left = Block0PlusX;
                     this.Block0.Top = Block0PlusY;
@@ -248,7 +248,7 @@ namespace WindowsFormsApplication9
                     this.pos = 1;
                     this.spawn = 1;
                 }
-                else if (deistvie6 && deistvie7)
+                else if (Block3OverlapsBorderX && Block3OverlapsBorderY)
                 {
                     this.Block0.Left = Block0PlusX;
                     this.Block0.Top = Block0PlusY;
@@ -308,30 +308,30 @@ namespace WindowsFormsApplication9
             {
                 foreach (PictureBox box in this.listBox)
                 {
-                    bool Block00;
-                    bool Block01;
-                    bool Block10;
-                    bool Block11;
-                    bool Block20;
-                    bool Block21;
-                    bool Block30;
-                    bool Block31;
+                    bool Block0OverlapsBoxX;
+                    bool Block0OverlapsBoxY;
+                    bool Block1OverlapsBoxX;
+                    bool Block1OverlapsBoxY;
+                    bool Block2OverlapsBoxX;
+                    bool Block2OverlapsBoxY;
+                    bool Block3OverlapsBoxX;
+                    bool Block3OverlapsBoxY;
                     // Here both X bounds are strict, so a square that only shares an edge with a
                     // cell does not collide. For example, a square at X 270 beside a 50-wide cell
                     // at X 220 fails 270 < 270 and is not a hit.
-                    Block00 = (this.Block0.Location.X > box.Location.X - this.Block0.Width) && (this.Block0.Location.X < box.Location.X + box.Width);
-                    Block01 = (this.Block0.Location.Y > box.Location.Y - this.Block0.Height) && (this.Block0.Location.Y < box.Location.Y + box.Height);
-                    Block10 = (this.Block1.Location.X > box.Location.X - this.Block1.Width) && (this.Block1.Location.X < box.Location.X + box.Width);
-                    Block11 = (this.Block1.Location.Y > box.Location.Y - this.Block1.Height) && (this.Block1.Location.Y < box.Location.Y + box.Height);
-                    Block20 = (this.Block2.Location.X > box.Location.X - this.Block2.Width) && (this.Block2.Location.X < box.Location.X + box.Width);
-                    Block21 = (this.Block2.Location.Y > box.Location.Y - this.Block2.Height) && (this.Block2.Location.Y < box.Location.Y + box.Height);
-                    Block30 = (this.Block3.Location.X > box.Location.X - this.Block3.Width) && (this.Block3.Location.X < box.Location.X + box.Width);
-                    Block31 = (this.Block3.Location.Y > box.Location.Y - this.Block3.Height) && (this.Block3.Location.Y < box.Location.Y + box.Height);
+                    Block0OverlapsBoxX = (this.Block0.Location.X > box.Location.X - this.Block0.Width) && (this.Block0.Location.X < box.Location.X + box.Width);
+                    Block0OverlapsBoxY = (this.Block0.Location.Y > box.Location.Y - this.Block0.Height) && (this.Block0.Location.Y < box.Location.Y + box.Height);
+                    Block1OverlapsBoxX = (this.Block1.Location.X > box.Location.X - this.Block1.Width) && (this.Block1.Location.X < box.Location.X + box.Width);
+                    Block1OverlapsBoxY = (this.Block1.Location.Y > box.Location.Y - this.Block1.Height) && (this.Block1.Location.Y < box.Location.Y + box.Height);
+                    Block2OverlapsBoxX = (this.Block2.Location.X > box.Location.X - this.Block2.Width) && (this.Block2.Location.X < box.Location.X + box.Width);
+                    Block2OverlapsBoxY = (this.Block2.Location.Y > box.Location.Y - this.Block2.Height) && (this.Block2.Location.Y < box.Location.Y + box.Height);
+                    Block3OverlapsBoxX = (this.Block3.Location.X > box.Location.X - this.Block3.Width) && (this.Block3.Location.X < box.Location.X + box.Width);
+                    Block3OverlapsBoxY = (this.Block3.Location.Y > box.Location.Y - this.Block3.Height) && (this.Block3.Location.Y < box.Location.Y + box.Height);
 
                     // если произошла коллизия,
                     // возвращаем блоки фигуры
                     // на их прежнее место:
-                    if (Block00 && Block01 && (box.Tag == "1"))
+                    if (Block0OverlapsBoxX && Block0OverlapsBoxY && (box.Tag == "1"))
                     {
                         // A cell blocks only when its Tag is "1", so empty cells of listBox never
                         // stop the piece. Cells settled earlier in this same tick count too. After
@@ -391,7 +391,7 @@ namespace WindowsFormsApplication9
                         this.pos = 1;
                         this.spawn = 1;
                     }
-                    else if (Block10 && Block11 && (box.Tag == "1"))
+                    else if (Block1OverlapsBoxX && Block1OverlapsBoxY && (box.Tag == "1"))
                     {
                         this.Block0.Left = Block0PlusX;
                         this.Block0.Top = Block0PlusY;
@@ -443,7 +443,7 @@ namespace WindowsFormsApplication9
                         this.pos = 1;
                         this.spawn = 1;
                     }
-                    else if (Block20 && Block21 && (box.Tag == "1"))
+                    else if (Block2OverlapsBoxX && Block2OverlapsBoxY && (box.Tag == "1"))
                     {
                         this.Block0.Left = Block0PlusX;
                         this.Block0.Top = Block0PlusY;
@@ -495,7 +495,7 @@ namespace WindowsFormsApplication9
                         this.pos = 1;
                         this.spawn = 1;
                     }
-                    else if (Block30 && Block31 && (box.Tag == "1"))
+                    else if (Block3OverlapsBoxX && Block3OverlapsBoxY && (box.Tag == "1"))
                     {
                         this.Block0.Left = Block0PlusX;
                         this.Block0.Top = Block0PlusY;
