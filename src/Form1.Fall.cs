@@ -110,30 +110,30 @@ namespace WindowsFormsApplication9
                     // "1", which the settled-cell pass treats as solid. A square that is not
                     // aligned with a cell, or lies where there is no cell, leaves nothing on the
                     // board.
-                    foreach (PictureBox border in this.listBox)
+                    foreach (PictureBox cell in this.listBox)
                     {
-                        if (this.Block0.Location == border.Location)
+                        if (this.Block0.Location == cell.Location)
                         {
-                            border.BackColor = this.Block0.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block0.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block1.Location == border.Location)
+                        if (this.Block1.Location == cell.Location)
                         {
-                            border.BackColor = this.Block1.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block1.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block2.Location == border.Location)
+                        if (this.Block2.Location == cell.Location)
                         {
-                            border.BackColor = this.Block2.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block2.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block3.Location == border.Location)
+                        if (this.Block3.Location == cell.Location)
                         {
-                            border.BackColor = this.Block3.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block3.BackColor;
+                            cell.Tag = "1";
                         }
                     }
 
@@ -166,30 +166,30 @@ namespace WindowsFormsApplication9
                     this.Block3.Width = Block3MinusX - Block3PlusX;
                     this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                    foreach (PictureBox border in this.listBox)
+                    foreach (PictureBox cell in this.listBox)
                     {
-                        if (this.Block0.Location == border.Location)
+                        if (this.Block0.Location == cell.Location)
                         {
-                            border.BackColor = this.Block0.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block0.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block1.Location == border.Location)
+                        if (this.Block1.Location == cell.Location)
                         {
-                            border.BackColor = this.Block1.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block1.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block2.Location == border.Location)
+                        if (this.Block2.Location == cell.Location)
                         {
-                            border.BackColor = this.Block2.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block2.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block3.Location == border.Location)
+                        if (this.Block3.Location == cell.Location)
                         {
-                            border.BackColor = this.Block3.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block3.BackColor;
+                            cell.Tag = "1";
                         }
                     }
 
@@ -218,30 +218,30 @@ namespace WindowsFormsApplication9
                     this.Block3.Width = Block3MinusX - Block3PlusX;
                     this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                    foreach (PictureBox border in this.listBox)
+                    foreach (PictureBox cell in this.listBox)
                     {
-                        if (this.Block0.Location == border.Location)
+                        if (this.Block0.Location == cell.Location)
                         {
-                            border.BackColor = this.Block0.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block0.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block1.Location == border.Location)
+                        if (this.Block1.Location == cell.Location)
                         {
-                            border.BackColor = this.Block1.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block1.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block2.Location == border.Location)
+                        if (this.Block2.Location == cell.Location)
                         {
-                            border.BackColor = this.Block2.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block2.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block3.Location == border.Location)
+                        if (this.Block3.Location == cell.Location)
                         {
-                            border.BackColor = this.Block3.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block3.BackColor;
+                            cell.Tag = "1";
                         }
                     }
 
@@ -270,30 +270,30 @@ namespace WindowsFormsApplication9
                     this.Block3.Width = Block3MinusX - Block3PlusX;
                     this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                    foreach (PictureBox border in this.listBox)
+                    foreach (PictureBox cell in this.listBox)
                     {
-                        if (this.Block0.Location == border.Location)
+                        if (this.Block0.Location == cell.Location)
                         {
-                            border.BackColor = this.Block0.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block0.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block1.Location == border.Location)
+                        if (this.Block1.Location == cell.Location)
                         {
-                            border.BackColor = this.Block1.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block1.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block2.Location == border.Location)
+                        if (this.Block2.Location == cell.Location)
                         {
-                            border.BackColor = this.Block2.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block2.BackColor;
+                            cell.Tag = "1";
                         }
 
-                        if (this.Block3.Location == border.Location)
+                        if (this.Block3.Location == cell.Location)
                         {
-                            border.BackColor = this.Block3.BackColor;
-                            border.Tag = "1";
+                            cell.BackColor = this.Block3.BackColor;
+                            cell.Tag = "1";
                         }
                     }
 
@@ -359,30 +359,30 @@ namespace WindowsFormsApplication9
                         this.Block3.Width = Block3MinusX - Block3PlusX;
                         this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                        foreach (PictureBox border in this.listBox)
+                        foreach (PictureBox cell in this.listBox)
                         {
-                            if (this.Block0.Location == border.Location)
+                            if (this.Block0.Location == cell.Location)
                             {
-                                border.BackColor = this.Block0.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block0.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block1.Location == border.Location)
+                            if (this.Block1.Location == cell.Location)
                             {
-                                border.BackColor = this.Block1.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block1.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block2.Location == border.Location)
+                            if (this.Block2.Location == cell.Location)
                             {
-                                border.BackColor = this.Block2.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block2.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block3.Location == border.Location)
+                            if (this.Block3.Location == cell.Location)
                             {
-                                border.BackColor = this.Block3.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block3.BackColor;
+                                cell.Tag = "1";
                             }
                         }
 
@@ -413,30 +413,30 @@ namespace WindowsFormsApplication9
                         this.Block3.Width = Block3MinusX - Block3PlusX;
                         this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                        foreach (PictureBox border in this.listBox)
+                        foreach (PictureBox cell in this.listBox)
                         {
-                            if (this.Block0.Location == border.Location)
+                            if (this.Block0.Location == cell.Location)
                             {
-                                border.BackColor = this.Block0.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block0.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block1.Location == border.Location)
+                            if (this.Block1.Location == cell.Location)
                             {
-                                border.BackColor = this.Block1.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block1.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block2.Location == border.Location)
+                            if (this.Block2.Location == cell.Location)
                             {
-                                border.BackColor = this.Block2.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block2.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block3.Location == border.Location)
+                            if (this.Block3.Location == cell.Location)
                             {
-                                border.BackColor = this.Block3.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block3.BackColor;
+                                cell.Tag = "1";
                             }
                         }
 
@@ -465,30 +465,30 @@ namespace WindowsFormsApplication9
                         this.Block3.Width = Block3MinusX - Block3PlusX;
                         this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                        foreach (PictureBox border in this.listBox)
+                        foreach (PictureBox cell in this.listBox)
                         {
-                            if (this.Block0.Location == border.Location)
+                            if (this.Block0.Location == cell.Location)
                             {
-                                border.BackColor = this.Block0.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block0.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block1.Location == border.Location)
+                            if (this.Block1.Location == cell.Location)
                             {
-                                border.BackColor = this.Block1.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block1.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block2.Location == border.Location)
+                            if (this.Block2.Location == cell.Location)
                             {
-                                border.BackColor = this.Block2.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block2.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block3.Location == border.Location)
+                            if (this.Block3.Location == cell.Location)
                             {
-                                border.BackColor = this.Block3.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block3.BackColor;
+                                cell.Tag = "1";
                             }
                         }
 
@@ -517,30 +517,30 @@ namespace WindowsFormsApplication9
                         this.Block3.Width = Block3MinusX - Block3PlusX;
                         this.Block3.Height = Block3MinusY - Block3PlusY;
 
-                        foreach (PictureBox border in this.listBox)
+                        foreach (PictureBox cell in this.listBox)
                         {
-                            if (this.Block0.Location == border.Location)
+                            if (this.Block0.Location == cell.Location)
                             {
-                                border.BackColor = this.Block0.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block0.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block1.Location == border.Location)
+                            if (this.Block1.Location == cell.Location)
                             {
-                                border.BackColor = this.Block1.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block1.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block2.Location == border.Location)
+                            if (this.Block2.Location == cell.Location)
                             {
-                                border.BackColor = this.Block2.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block2.BackColor;
+                                cell.Tag = "1";
                             }
 
-                            if (this.Block3.Location == border.Location)
+                            if (this.Block3.Location == cell.Location)
                             {
-                                border.BackColor = this.Block3.BackColor;
-                                border.Tag = "1";
+                                cell.BackColor = this.Block3.BackColor;
+                                cell.Tag = "1";
                             }
                         }
 
