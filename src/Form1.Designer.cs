@@ -1278,8 +1278,6 @@ namespace WindowsFormsApplication9
             this.PerformLayout();
         }
 
-        private Timer _timer;
-        private Timer _timer1;
         private System.ComponentModel.IContainer components = null;
 
         private System.Windows.Forms.Timer timer1;

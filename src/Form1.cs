@@ -80,14 +80,12 @@ namespace WindowsFormsApplication9
             label2.Font = new Font("Arial", 24);
             // Both timers start before the lists below are filled, but Windows Forms timers tick
             // on the UI thread only once the constructor returns, so handlers see full lists.
-            _timer = new Timer();
-            _timer.Interval = 1000;
-            _timer.Tick += new EventHandler(timer1_Tick);
-            _timer.Start();
-            _timer1 = new Timer();
-            _timer1.Interval = 1;
-            _timer1.Tick += new EventHandler(timer2_Tick);
-            _timer1.Start();
+            timer1.Interval = 1000;
+            timer1.Tick += new EventHandler(timer1_Tick);
+            timer1.Start();
+            timer2.Interval = 1;
+            timer2.Tick += new EventHandler(timer2_Tick);
+            timer2.Start();
             // Names are probed from 0 to 299 and missing ones are skipped, so a list index equals
             // the control's number only while the numbering has no gaps. Each list keeps ascending
             // name order.
