@@ -31,7 +31,7 @@ namespace WindowsFormsApplication9
             // file is absent.
             using (StreamReader sr = new StreamReader(path))
             {
-                label2.Text = Convert.ToString(sr.ReadLine());
+                label2.Text = sr.ReadLine();
             }
             Random a = new Random();
             // Next(1, 8) gives the current figure in the range 1 to 7.
