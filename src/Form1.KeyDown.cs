@@ -1,5 +1,5 @@
 using System.Drawing;
-using System .Windows.Forms;
+using System.Windows.Forms;
 
 namespace WindowsFormsApplication9
 {
